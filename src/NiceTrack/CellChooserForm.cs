@@ -10,6 +10,7 @@ namespace NiceTrack
 	public class CellChooserForm : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MenuItem menuItemOK;
 		private System.Windows.Forms.Label labelAvailable;
 		private System.Windows.Forms.Label labelEventCells;
 		private System.Windows.Forms.ListBox listBoxEventCells;
@@ -51,6 +52,10 @@ namespace NiceTrack
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(CellChooserForm));
 			this.listBoxCells = new System.Windows.Forms.ListBox();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
+			this.menuItemOK = new System.Windows.Forms.MenuItem();
+			this.mainMenu1.MenuItems.Add(this.menuItemOK);
+			this.menuItemOK.Text = "OK";
+			this.menuItemOK.Click += new System.EventHandler(this.buttonOk_Click);
 			this.listBoxEventCells = new System.Windows.Forms.ListBox();
 			this.labelAvailable = new System.Windows.Forms.Label();
 			this.labelEventCells = new System.Windows.Forms.Label();

@@ -182,6 +182,7 @@ namespace NiceTrack
 
 		private static void Log(string amsg)
 		{
+			new LogowaniePt().ToLog(amsg);
 		}
 
 

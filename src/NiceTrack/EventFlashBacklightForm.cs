@@ -17,6 +17,7 @@ namespace NiceTrack
 		private Label labelTrigger;
 		private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
 		private MainMenu mainMenu1;
+		private MenuItem menuItemOK;
 		private Button buttonCells;
 		private Label labelMode;
 		private Button buttonAreas;
@@ -91,6 +92,10 @@ namespace NiceTrack
 			this.labelTrigger = new System.Windows.Forms.Label();
 			this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
+			this.menuItemOK = new System.Windows.Forms.MenuItem();
+			this.mainMenu1.MenuItems.Add(this.menuItemOK);
+			this.menuItemOK.Text = "OK";
+			this.menuItemOK.Click += new System.EventHandler(this.buttonOK_Click);
 			this.buttonCells = new System.Windows.Forms.Button();
 			this.labelMode = new System.Windows.Forms.Label();
 			this.buttonAreas = new System.Windows.Forms.Button();

@@ -17,6 +17,7 @@ namespace NiceTrack
         private System.Windows.Forms.Label labelTrigger;
         private Microsoft.WindowsCE.Forms.InputPanel inputPanel1;
         private System.Windows.Forms.MainMenu mainMenu1;
+        private System.Windows.Forms.MenuItem menuItemOK;
         private System.Windows.Forms.Button buttonCells;
         private System.Windows.Forms.Label labelMode;
         private System.Windows.Forms.Button buttonAreas;
@@ -71,6 +72,10 @@ namespace NiceTrack
             this.labelTrigger = new System.Windows.Forms.Label();
             this.inputPanel1 = new Microsoft.WindowsCE.Forms.InputPanel();
             this.mainMenu1 = new System.Windows.Forms.MainMenu();
+            this.menuItemOK = new System.Windows.Forms.MenuItem();
+            this.mainMenu1.MenuItems.Add(this.menuItemOK);
+            this.menuItemOK.Text = "OK";
+            this.menuItemOK.Click += new System.EventHandler(this.buttonOK_Click);
             this.buttonCells = new System.Windows.Forms.Button();
             this.labelMode = new System.Windows.Forms.Label();
             this.buttonAreas = new System.Windows.Forms.Button();

@@ -179,6 +179,7 @@ namespace NiceTrack.Config
             // button1
             // 
             resources.ApplyResources(this.button1, "button1");
+            this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.button1.Name = "button1";
             // 
             // ConfigForm
@@ -232,8 +233,8 @@ namespace NiceTrack.Config
 		#region Instance Members
 		
 		/// <summary>
-		/// Copies every control back into ConfigManager. Called by the owner after the dialog,
-		/// since the form has no OK handler of its own.
+		/// Copies every control back into ConfigManager. Called by the owner after the dialog
+		/// returns OK.
 		/// </summary>
 		public void UpdateChanges()
 		{

@@ -35,6 +35,8 @@ namespace NiceTrack.Config
 		/// </summary>
 		private System.Windows.Forms.ImageList imageList1;
 		private System.Windows.Forms.TextBox textBoxPath;
+		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MenuItem menuItemOK;
 		
 		/// <summary>
 		/// The root node of the folder tree
@@ -66,6 +68,11 @@ namespace NiceTrack.Config
             this.treeViewFolders = new System.Windows.Forms.TreeView();
             this.imageList1 = new System.Windows.Forms.ImageList();
             this.textBoxPath = new System.Windows.Forms.TextBox();
+            this.mainMenu1 = new System.Windows.Forms.MainMenu();
+            this.menuItemOK = new System.Windows.Forms.MenuItem();
+            this.mainMenu1.MenuItems.Add(this.menuItemOK);
+            this.menuItemOK.Text = "OK";
+            this.menuItemOK.Click += new System.EventHandler(this.buttonOK_Click);
             // 
             // treeViewFolders
             // 
@@ -109,12 +116,19 @@ namespace NiceTrack.Config
             this.Font = ((System.Drawing.Font)(resources.GetObject("$this.Font")));
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Location = ((System.Drawing.Point)(resources.GetObject("$this.Location")));
+            this.Menu = this.mainMenu1;
             this.Text = resources.GetString("$this.Text");
             this.Visible = ((bool)(resources.GetObject("$this.Visible")));
             this.Load += new System.EventHandler(this.FolderDialog_Load);
 
         }
 		#endregion
+
+		private void buttonOK_Click(object sender, System.EventArgs e)
+		{
+			DialogResult = DialogResult.OK;
+			this.Close();
+		}
 
 		/// <summary>
 		/// The root is marked Loaded so BeforeExpand never rereads it. prepareFolders fills it

@@ -13,22 +13,31 @@ namespace NiceTrack.Config
         /// </summary>
         public static int LastTickCount = Environment.TickCount; 
         
+        private string _path;
+
         public LogowaniePt()
         {
-            string _path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + 
+            _path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + 
                 @"\NiceTrack.log"; 
 
         }  
         public void ToLog(string logMessage)
         {
+            using (StreamWriter w = File.AppendText(_path))
+            {
+                ToLog1(logMessage, w);
+            }
 		}
         
         /// <summary>
-        /// Only records the tick count; the message and writer are not used.
+        /// Writes the milliseconds since the last entry and the message, then records the tick
+        /// count.
         /// </summary>
         public static void ToLog1(string logMessage, TextWriter w)
         {
-            LastTickCount = Environment.TickCount; 
+            int now = Environment.TickCount;
+            w.WriteLine("{0} {1}", now - LastTickCount, logMessage);
+            LastTickCount = now; 
         }
 	}
 }

@@ -167,9 +167,9 @@ namespace NiceTrack.Events
 			param.Set("FriendlyName", FriendlyName);
 			param.Set("Description", Description);
 
-			// CellChanged is not written, so it does not survive a save and load.
 			if(Trigger == TriggerType.EnterCell) param.Set("Trigger", "Enter");
 			else if(Trigger == TriggerType.ExitCell) param.Set("Trigger", "Exit");
+			else if(Trigger == TriggerType.CellChanged) param.Set("Trigger", "Changed");
 
 			if(TriggerMode == TriggerModeType.OneCell) param.Set("TriggerMode", "One");
 			else if (TriggerMode == TriggerModeType.EachCell) param.Set("TriggerMode", "Each");
@@ -199,6 +199,7 @@ namespace NiceTrack.Events
 			// An unknown or missing value leaves the current Trigger unchanged.
 			if(trig == "Enter") Trigger = TriggerType.EnterCell;
 			else if(trig == "Exit") Trigger = TriggerType.ExitCell;
+			else if(trig == "Changed") Trigger = TriggerType.CellChanged;
 
 			string mode = param.Get("TriggerMode");
 			if(mode == "One") TriggerMode = TriggerModeType.OneCell;

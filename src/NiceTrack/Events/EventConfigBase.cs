@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using NiceTrack.Config;
 using NiceTrack.Events;
-using NiceTrack.Commands;
 using NiceTrack.Libraries;
 
 namespace NiceTrack.Events

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace NiceTracker.Config
+namespace NiceTrack.Config
 {
 	/// <summary>
 	/// Summary description for FolderTreeNode.

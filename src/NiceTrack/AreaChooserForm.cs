@@ -6,14 +6,14 @@ using System.Data;
 using System.Windows.Forms;
 using System.Text; 
 
-using NiceTracker.Locations; 
-using NiceTracker.Events;
+using NiceTrack.Events;
 
-namespace NiceTracker
+namespace NiceTrack
 {
 	public class AreaChooserForm : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.MainMenu mainMenu1;
+		private System.Windows.Forms.MenuItem menuItemOK;
 		private System.Windows.Forms.Label labelAvailable;
 		private System.Windows.Forms.Label labelEventAreas;
 		private System.Windows.Forms.ListBox listBoxEventAreas;
@@ -53,6 +53,10 @@ namespace NiceTracker
 			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(AreaChooserForm));
 			this.listBoxAreas = new System.Windows.Forms.ListBox();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
+			this.menuItemOK = new System.Windows.Forms.MenuItem();
+			this.mainMenu1.MenuItems.Add(this.menuItemOK);
+			this.menuItemOK.Text = "OK";
+			this.menuItemOK.Click += new System.EventHandler(this.buttonOk_Click);
 			this.listBoxEventAreas = new System.Windows.Forms.ListBox();
 			this.labelAvailable = new System.Windows.Forms.Label();
 			this.labelEventAreas = new System.Windows.Forms.Label();

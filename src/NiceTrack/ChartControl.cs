@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Collections;
 
-namespace NiceTracker
+namespace NiceTrack
 {
 	public class ChartControl : PictureBox
 	{
