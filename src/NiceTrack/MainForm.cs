@@ -653,6 +653,11 @@ namespace NiceTrack
 		/// </summary>
 		private void setupGrids()
 		{
+			// Mono's DataGrid refuses a current row until it has a window handle, and the grids on
+			// the hidden tab pages get none before they are shown: reading Handle creates it now.
+			IntPtr gridHandle = this.dataGridCellDB.Handle;
+			gridHandle = this.dataGridAreaDB.Handle;
+
 			// Make data table style
 			System.Windows.Forms.DataGridTableStyle tsh = new DataGridTableStyle();
 
