@@ -16,7 +16,7 @@ namespace NiceTrack.Config
 		/// Constants that identify the two icons used in the
 		/// folder selection treeview, closed and opened.
 		/// </summary>
-		private const string ROOT_PATH = @"\";
+		private static readonly string ROOT_PATH = Path.DirectorySeparatorChar.ToString();
 		/// <summary>
 		/// These must follow the order the two images are added to imageList1.
 		/// </summary>
@@ -222,8 +222,8 @@ namespace NiceTrack.Config
 		/// <returns></returns>
 		private string getFolderName(string str)
 		{
-			//find the last "\\" and extract the rest
-			int lastPos = str.LastIndexOf((char)'\\');
+			//find the last separator and extract the rest
+			int lastPos = str.LastIndexOf(Path.DirectorySeparatorChar);
 
 			
 			// "\Windows\Fonts" gives "Fonts". A one-character path such as "\" is returned as is.
