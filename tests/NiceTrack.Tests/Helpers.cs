@@ -105,16 +105,18 @@ namespace NiceTrack.Tests
 
 		/// <summary>
 		/// Runs body; each form that opens meanwhile (besides owner) goes in turn to the next
-		/// handler, which must close it. Every handler must be used.
+		/// handler, which must close it. Every handler must be used; a form that no handler
+		/// closes within five seconds, or that none is left for, is closed and fails the test.
 		/// </summary>
 		public static void Modal(Form owner, Action body, params Action<Form>[] handlers)
 		{
 			Queue<Action<Form>> queue = new Queue<Action<Form>>(handlers);
 			ArrayList seen = new ArrayList(Application.OpenForms);
 			List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
+			List<string> unclosed = new List<string>();
 			if (owner != null)
 				seen.Add(owner);
-			watch(queue, seen, timers);
+			watch(queue, seen, timers, unclosed);
 			try
 			{
 				body();
@@ -124,14 +126,13 @@ namespace NiceTrack.Tests
 				foreach (System.Windows.Forms.Timer timer in timers)
 					timer.Dispose();
 			}
+			Assert.Empty(unclosed);
 			Assert.Empty(queue);
 		}
 
 		// A new timer for each form, since a timer does not tick again while its handler runs.
-		private static void watch(Queue<Action<Form>> queue, ArrayList seen, List<System.Windows.Forms.Timer> timers)
+		private static void watch(Queue<Action<Form>> queue, ArrayList seen, List<System.Windows.Forms.Timer> timers, List<string> unclosed)
 		{
-			if (queue.Count == 0)
-				return;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
 			timers.Add(timer);
 			timer.Interval = 50;
@@ -145,11 +146,32 @@ namespace NiceTrack.Tests
 					return;
 				timer.Stop();
 				seen.Add(form);
-				Action<Form> handler = queue.Dequeue();
-				watch(queue, seen, timers);
-				handler(form);
+				watch(queue, seen, timers, unclosed);
+				if (queue.Count == 0)
+				{
+					close(form, unclosed);
+					return;
+				}
+				queue.Dequeue()(form);
+				System.Windows.Forms.Timer watchdog = new System.Windows.Forms.Timer();
+				timers.Add(watchdog);
+				watchdog.Interval = 5000;
+				watchdog.Tick += delegate
+				{
+					watchdog.Stop();
+					if (form.Visible)
+						close(form, unclosed);
+				};
+				watchdog.Start();
 			};
 			timer.Start();
+		}
+
+		private static void close(Form form, List<string> unclosed)
+		{
+			string text = form.GetType().Name + " " + (form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic) != null ? Field(form, "msgbox_text") : form.Text);
+			unclosed.Add(text);
+			form.Close();
 		}
 
 		/// <summary>

@@ -35,9 +35,8 @@ namespace NiceTrack.Config
         /// </summary>
         public static void ToLog1(string logMessage, TextWriter w)
         {
-            int now = Environment.TickCount;
-            w.WriteLine("{0} {1}", now - LastTickCount, logMessage);
-            LastTickCount = now; 
+            w.WriteLine("{0} {1}", Environment.TickCount - LastTickCount, logMessage);
+            LastTickCount = Environment.TickCount; 
         }
 	}
 }
