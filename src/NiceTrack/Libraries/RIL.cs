@@ -27,7 +27,6 @@ namespace NiceTrack.Libraries
 		private static RILNOTIFYCALLBACK notifyCallback = new RILNOTIFYCALLBACK(onNotify);
 		private static AutoResetEvent answered = new AutoResetEvent(false);
 		private static string towerInfo = "";
-		private static object callLock = new object();
 
 		public RIL()
 		{
@@ -40,17 +39,14 @@ namespace NiceTrack.Libraries
 		/// </summary>
 		public static string GetCellTowerInfo()
 		{
-			lock (callLock)
-			{
-				IntPtr hRil;
-				towerInfo = "";
-				answered.Reset();
-				RIL_Initialize(1, resultCallback, notifyCallback, 0, 0, out hRil);
-				RIL_GetCellTowerInfo(hRil);
-				answered.WaitOne(WAIT_MS, false);
-				RIL_Deinitialize(hRil);
-				return towerInfo;
-			}
+			IntPtr hRil;
+			towerInfo = "";
+			answered.Reset();
+			RIL_Initialize(1, resultCallback, notifyCallback, 0, 0, out hRil);
+			RIL_GetCellTowerInfo(hRil);
+			answered.WaitOne(WAIT_MS, false);
+			RIL_Deinitialize(hRil);
+			return towerInfo;
 		}
 
 		/// <summary>
