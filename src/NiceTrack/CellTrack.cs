@@ -96,6 +96,7 @@ namespace NiceTrack
 		{
 			string rawResult = null;
 			bool changed = false;
+			int lastSignal = Signal;
 
 			string[] parts = null;
 
@@ -125,13 +126,6 @@ namespace NiceTrack
 
 				int sig = 0;
 
-				// Compared before clamping, so a reading of "99" differs from the stored 0 and
-				// raises SignalChanged on every update.
-				if (signalStr != Signal.ToString())
-				{
-					changed = true;
-				}
-
 				try
 				{
 					sig = Convert.ToInt32(signalStr);
@@ -152,6 +146,12 @@ namespace NiceTrack
 			else
 			{
 				Signal = 0;
+			}
+
+			// Compared after clamping, so an unchanged reading of " 15" or "99" raises nothing.
+			if (Signal != lastSignal)
+			{
+				changed = true;
 			}
 
 			if (changed)

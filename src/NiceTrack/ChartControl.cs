@@ -147,6 +147,10 @@ namespace NiceTrack
 					yy1 = yy2;
 				}
 			}
+
+			p1.Dispose();
+			p2.Dispose();
+			pRed.Dispose();
 		}
 		private int maxArray( ArrayList al )
 		{

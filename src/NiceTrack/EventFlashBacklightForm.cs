@@ -268,9 +268,12 @@ namespace NiceTrack
 			NiceTrack.Events.EventConfigBase.PopulateTriggerModeType(comboBoxTriggerMode);
 
 
-			NiceTrack.Events.EventConfigBase.Adapt(configEvent, this);
+			// The parameterless constructor sets no event, so there is nothing to show then.
+			if(this.configEvent != null)
+				NiceTrack.Events.EventConfigBase.Adapt(configEvent, this);
 			// Setting Value outside the control's Minimum to Maximum range throws.
-			this.numericUpDownDuration.Value = this.configEvent.Duration;
+			if(this.configEvent != null)
+				this.numericUpDownDuration.Value = this.configEvent.Duration;
 			//force an update
 			System.Windows.Forms.Application.DoEvents();	
 		}
@@ -288,6 +291,7 @@ namespace NiceTrack
 					configEvent.AddCell(cell);
 				}
 			}
+			ccf.Dispose();
 		}
 
 		private void buttonAreas_Click(object sender, System.EventArgs e)
@@ -303,6 +307,7 @@ namespace NiceTrack
 				}
 
 			}
+			acf.Dispose();
 		}
 
 		public void MakeChanges()

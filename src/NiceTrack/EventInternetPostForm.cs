@@ -30,8 +30,8 @@ namespace NiceTrack
         private NiceTrack.Events.EventInternetPost configEvent = null;
 
 		/// <summary>
-		/// Without an event, configEvent stays null, so the test button is hidden; Load and the
-		/// chooser buttons still dereference configEvent.
+		/// Without an event, configEvent stays null, so the test button is hidden and Load shows
+		/// no event; the chooser buttons still dereference configEvent.
 		/// </summary>
 		public EventInternetPostForm()
 		{
@@ -266,10 +266,12 @@ namespace NiceTrack
         {
             // The trigger combos must be populated before Adapt, since Adapt sets SelectedIndex
             // through Trigger and TriggerMode.
-            textBoxURL.Text = configEvent.URL;
+            if (configEvent != null)
+                textBoxURL.Text = configEvent.URL;
             NiceTrack.Events.EventConfigBase.PopulateTriggerType(comboBoxTrigger);
             NiceTrack.Events.EventConfigBase.PopulateTriggerModeType(comboBoxTriggerMode);
-            NiceTrack.Events.EventConfigBase.Adapt(configEvent, this);
+            if (configEvent != null)
+                NiceTrack.Events.EventConfigBase.Adapt(configEvent, this);
             Application.DoEvents();
         }
 
@@ -287,6 +289,7 @@ namespace NiceTrack
                     configEvent.AddCell(cell);
                 }
             }
+            f.Dispose();
         }
 
         private void buttonAreas_Click(object sender, EventArgs e)
@@ -303,6 +306,7 @@ namespace NiceTrack
                     configEvent.AddArea(cell);
                 }
             }
+            f.Dispose();
         }
 
         /// <summary>

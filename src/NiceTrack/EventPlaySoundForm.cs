@@ -264,13 +264,16 @@ namespace NiceTrack
 
 		private void EventInternetPostForm_Load(object sender, System.EventArgs e)
 		{
-			this.textBoxFilename.Text = this.configEvent.Filename;
+			// The parameterless constructor sets no event, so there is nothing to show then.
+			if (this.configEvent != null)
+				this.textBoxFilename.Text = this.configEvent.Filename;
 
 			// The combos are filled before Adapt so that the saved trigger indexes have items to
 			// select.
 			EventConfigBase.PopulateTriggerType(this.comboBoxTrigger);
 			EventConfigBase.PopulateTriggerModeType(this.comboBoxTriggerMode);
-			EventConfigBase.Adapt(this.configEvent, this);
+			if (this.configEvent != null)
+				EventConfigBase.Adapt(this.configEvent, this);
 			// Lets queued window messages run before the form is used.
 			Application.DoEvents();
 		}
@@ -289,6 +292,7 @@ namespace NiceTrack
 					configEvent.AddCell(cell);
 				}
 			}
+			frm.Dispose();
 		}
 
 		private void buttonAreas_Click(object sender, System.EventArgs e)
@@ -304,6 +308,7 @@ namespace NiceTrack
 					configEvent.AddArea(cell);
 				}
 			}
+			frm.Dispose();
 		}
 
 		public void MakeChanges()

@@ -222,6 +222,7 @@ namespace NiceTrack
 					configEvent.AddCell(cell);
 				}
 			}
+			ccf.Dispose();
 		}
 
 		private void buttonAreas_Click(object sender, System.EventArgs e)
@@ -235,6 +236,7 @@ namespace NiceTrack
 					configEvent.AddArea(cell);
 				}
 			}
+			acf.Dispose();
 		}
 
 		public void MakeChanges()

@@ -328,8 +328,7 @@ namespace NiceTrack
 		}
 
 		/// <summary>
-		/// Runs on Load, so configEvent must be set: the parameterless constructor leaves it null
-		/// and every line that reads it would throw.
+		/// The parameterless constructor leaves configEvent null; the form then shows no event.
 		/// </summary>
 		private void EventInternetPostForm_Load(object sender, System.EventArgs e)
 		{
@@ -338,15 +337,19 @@ namespace NiceTrack
 			this.comboBoxPictureMode.Items.Add("Stretched");
 			// The three items must exist before this line, or selecting the saved mode string
 			// finds no match and leaves no selection.
-			this.comboBoxPictureMode.SelectedItem=configEvent.PictureModeString;
-			this.textBoxFilename.Text=configEvent.Filename;
+			if (configEvent!=null)
+				this.comboBoxPictureMode.SelectedItem=configEvent.PictureModeString;
+			if (configEvent!=null)
+				this.textBoxFilename.Text=configEvent.Filename;
 
 			NiceTrack.Events.EventConfigBase.PopulateTriggerType(this.comboBoxTrigger);
 			NiceTrack.Events.EventConfigBase.PopulateTriggerModeType(this.comboBoxTriggerMode);
-			NiceTrack.Events.EventConfigBase.Adapt(this.configEvent,this);
+			if (configEvent!=null)
+				NiceTrack.Events.EventConfigBase.Adapt(this.configEvent,this);
 			// Called after the picture mode is selected, since loadImage reads SelectedItem to
-			// pick the preview size mode.
-			loadImage(this.textBoxFilename.Text);
+			// pick the preview size mode. A new event has no file yet, so nothing is loaded.
+			if (this.textBoxFilename.Text!="")
+				loadImage(this.textBoxFilename.Text);
 			Application.DoEvents();
 		}
 
@@ -363,6 +366,7 @@ namespace NiceTrack
 					configEvent.AddCell(cell);
 				}
 			}
+			frm.Dispose();
 		}
 
 		private void buttonAreas_Click(object sender, System.EventArgs e)
@@ -377,6 +381,7 @@ namespace NiceTrack
 					configEvent.AddArea(area);
 				}
 			}
+			frm.Dispose();
 		}
 
 		public void MakeChanges()
@@ -418,8 +423,8 @@ namespace NiceTrack
 
 			if (File.Exists(filename))
 			{
-				// A new Bitmap is made on every call; the one it replaces in the preview is not
-				// disposed here.
+				// A new Bitmap is made on every call; the one it replaces in the preview is
+				// disposed.
 				Bitmap image=new Bitmap(filename);
 				// SelectedItem is null if nothing is selected, and ToString then throws; any text
 				// other than the three names falls back to Normal.
@@ -428,6 +433,7 @@ namespace NiceTrack
 				else if (sMode=="Stretched") this.pictureBoxPreview.SizeMode=PictureBoxSizeMode.StretchImage; 
 				else if (sMode=="Normal") this.pictureBoxPreview.SizeMode=PictureBoxSizeMode.Normal;
 				else this.pictureBoxPreview.SizeMode=PictureBoxSizeMode.Normal;
+				if (this.pictureBoxPreview.Image!=null) this.pictureBoxPreview.Image.Dispose();
 				this.pictureBoxPreview.Image=image;
 			}
 			else

@@ -591,9 +591,8 @@ namespace NiceTrack
 			else
 				this.textBoxLAC.Text = cellTracker.CurrentCell.LAC;
 
-			// The CI conversion is guarded by the LAC test, not by a CI test. An empty CI together
-			// with a non-empty LAC still reaches Convert.ToInt32.
-			if (cellTracker.CurrentCell.LAC != "" && !ConfigManager.ShowLacCiInHex)
+			// The CI conversion is guarded by its own test, so an empty CI is shown as it is.
+			if (cellTracker.CurrentCell.CI != "" && !ConfigManager.ShowLacCiInHex)
 				this.textBoxCI.Text = Convert.ToInt32(cellTracker.CurrentCell.CI, 16).ToString();
 			else
 				this.textBoxCI.Text = cellTracker.CurrentCell.CI;
@@ -1129,6 +1128,9 @@ namespace NiceTrack
 				this.PictureControl.SizeMode = pictureEvent.PictureMode;
 				this.PictureControl.Visible = true;
 				this.ShowPictureControl = true;
+				// The picture it replaces is released.
+				if(this.PictureControl.Image != null)
+					this.PictureControl.Image.Dispose();
 				this.PictureControl.Image = picture;
 				this.PictureControlFilename = pictureEvent.Filename;
 			}

@@ -97,6 +97,7 @@ namespace NiceTracker
 		{
 			string res = stripCommand(GSMLib.PerformCSQ(ConfigManager.ComPortString));
 			bool hasChanged = false;
+			int lastSignal = Signal;
 
 
 			char delimiter = ',';
@@ -105,11 +106,6 @@ namespace NiceTracker
 			if (t.Length >= 1)
 			{
 				string sig = stripNoise(t[0]);
-
-				if (sig != Signal.ToString())
-				{
-					hasChanged = true;
-				}
 
 				int n = 0;
 				try
@@ -136,6 +132,12 @@ namespace NiceTracker
 			else
 			{
 				Signal = 0;
+			}
+
+			// Compared after clamping, so an unchanged reading of " 17" or "99" raises nothing.
+			if (Signal != lastSignal)
+			{
+				hasChanged = true;
 			}
 			
 			if (hasChanged && SignalChanged!=null)

@@ -1294,6 +1294,7 @@ namespace NiceTracker
 				PictureControl.SizeMode = pictureEvent.PictureMode;
 				PictureControl.Visible = true;
 				this.ShowPictureControl = true;
+				if (PictureControl.Image != null) PictureControl.Image.Dispose();
 				PictureControl.Image = bm;
 				PictureControlFilename = pictureEvent.Filename; 
 			} 

@@ -122,7 +122,7 @@ int RegOpenKeyExW(DWORD key, const char *sub, int options, int sam, int *result)
 	return *result ? 0 : ERROR_FILE_NOT_FOUND;
 }
 
-/* The key name comes as characters with no terminator; it is read up to the first zero. */
+/* The key name comes as characters ending with a zero. */
 int RegCreateKeyExW(DWORD key, const char *sub, int reserved, const char *cls, int options, int sam,
 	int *security, int *result, int *disposition)
 {

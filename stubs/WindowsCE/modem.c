@@ -36,7 +36,7 @@ static void answer(int fd, const char *command, char **argv)
 		snprintf(reply, sizeof reply, "+CREG: 2,1,\"%s\",\"%s\"\r\nOK\r\n", argv[3], argv[4]);
 	else if (strcmp(command, "AT+COPS?") == 0)
 		snprintf(reply, sizeof reply, "+COPS: 0,2,\"%s\"\r\nOK\r\n", argv[5]);
-	else if (strcmp(command, "AT+COPN?") == 0)
+	else if (strcmp(command, "AT+COPN") == 0)
 		snprintf(reply, sizeof reply, "+COPN: \"%s\",\"Operator %s\"\r\nOK\r\n", argv[5], argv[5]);
 	else if (strcmp(command, "AT+CGMI") == 0)
 		snprintf(reply, sizeof reply, "Modem stand-in\r\nOK\r\n");

@@ -180,6 +180,11 @@ namespace NiceTrack.Tests
 			Assert.Equal(sound, evt.Filename);
 			GSMCell chosen = Assert.Single(evt.ListCells().Cast<GSMCell>());
 			Assert.Equal("3C4D", chosen.CI);
+
+			// A dialog made without an event still opens.
+			foreach (Form blank in new Form[] { new EventFlashBacklightForm(), new EventInternetPostForm(), new EventPlaySoundForm(), new EventShowPictureForm() })
+				using (blank)
+					blank.Show();
 		}
 
 		[Fact]
@@ -234,6 +239,26 @@ namespace NiceTrack.Tests
 			Assert.True(File.Exists(Path.Combine(newDir, "cells.xml")));
 			Assert.False(File.Exists(Path.Combine(dbDir, "cells.xml")));
 			Assert.Contains("<value>30</value>", File.ReadAllText(Path.Combine(ProgramDir, "config.xml")));
+
+			// A folder that holds a cells.xml keeps it and is taken; a cleared path is refused.
+			string other = Path.Combine(dbDir, "other");
+			Directory.CreateDirectory(other);
+			File.WriteAllText(Path.Combine(other, "cells.xml"), "<data />");
+			Modal(form, delegate { Call(form, "menuItemSettings_Click"); }, delegate(Form settings)
+			{
+				Field<TextBox>(settings, "textBoxCellDbPath").Text = other;
+				Field<Button>(settings, "button1").PerformClick();
+			});
+			Assert.Equal(other, ConfigManager.DBLocation);
+			Assert.True(File.Exists(Path.Combine(newDir, "cells.xml")));
+			string text = null;
+			Modal(form, delegate { Call(form, "menuItemSettings_Click"); }, delegate(Form settings)
+			{
+				Field<TextBox>(settings, "textBoxCellDbPath").Text = "";
+				Field<Button>(settings, "button1").PerformClick();
+			}, Answer(DialogResult.OK, delegate(string t) { text = t; }));
+			Assert.Equal("New folder does not exist : \n\n", text);
+			Assert.Equal(other, ConfigManager.DBLocation);
 		}
 
 		[Fact]
@@ -363,6 +388,7 @@ namespace NiceTrack.Tests
 				Assert.Equal("+CSQ: 15,99\r\nOK\r\n", GSMLib.PerformCSQ("COM6:"));
 				Assert.Equal("OK\r\n+CREG: 2,1,\"1A2B\",\"3C4D\"\r\nOK\r\n", GSMLib.PerformCREG("COM6:"));
 				Assert.Equal("+COPS: 0,2,\"26201\"\r\nOK\r\n", GSMLib.PerformCOPS("COM6:"));
+				Assert.Equal("+COPN: \"26201\",\"Operator 26201\"\r\nOK\r\n", GSMLib.PerformCOPN("COM6:"));
 				Assert.Equal("Modem stand-in", GSMLib.PerformManufacturerInfo("COM6:"));
 			}
 			finally

@@ -266,6 +266,15 @@ namespace NiceTrack.Tests
 			Assert.False(ConfigManager.ProcessEvents);
 			Assert.False(ConfigManager.CollectCells);
 			Assert.Equal(dbDir, ConfigManager.DBLocation);
+
+			// A setting written and saved before any is read loads the store first.
+			SetStatic(typeof(ConfigManager), "configDB", null);
+			SetStatic(typeof(ConfigManager), "ht", null);
+			ConfigManager.ComPort = 5;
+			ConfigManager.Save();
+			Restart();
+			Assert.Equal("COM5:", ConfigManager.ComPortString);
+			Assert.False(ConfigManager.ProcessEvents);
 		}
 
 		// ---- CellDB ----
@@ -424,6 +433,14 @@ namespace NiceTrack.Tests
 			evt.RingVolume = 4;
 			evt.Action();
 			Assert.Equal(new[] { 0, 4 }, readProfileAndRing());
+
+			// Strings keep every character and their end.
+			int key = Registry.OpenKey(Registry.RootNameToValue("HKEY_CURRENT_USER"), "\\ControlPanel\\Sounds");
+			Registry.SetValue(key, "Empty", "");
+			Registry.SetValue(key, "Town", "Łódź");
+			Assert.Equal("\0", Registry.QueryValueString(key, "Empty"));
+			Assert.Equal("Łódź\0", Registry.QueryValueString(key, "Town"));
+			Registry.CloseKey(ref key);
 		}
 
 		private static int[] readProfileAndRing()

@@ -248,29 +248,33 @@ namespace NiceTrack.Config
             ConfigManager.ShowDBMValue = checkBoxShowdBMValue.Checked;
             ConfigManager.ShowLacCiInHex = checkBoxShowHex.Checked;
             ConfigManager.UseCLFFormat = checkBoxUseCLF.Checked;            
-			// Only a changed path triggers moving cells.xml. The new location is stored afterwards
-			// even when the move was skipped with a message.
+			// Only a changed path triggers moving cells.xml. A new folder that does not exist is
+			// not stored; otherwise the new location is stored, even when there was nothing to move.
 			if(textBoxCellDbPath.Text != ConfigManager.DBLocation)
 			{
 				string	origDir = ConfigManager.DBLocation, 
 					newDir = textBoxCellDbPath.Text;
 
-				// A trailing backslash is stripped so the "\cells.xml" suffix doesn't double it.
-				// An empty path throws here, because Substring gets a start of -1.
-				if(origDir.Substring(origDir.Length-1, 1) == "\\")
+				// A trailing backslash is stripped, as Path.Combine adds the separator below.
+				if(origDir.Length > 1 && origDir.Substring(origDir.Length-1, 1) == "\\")
 					origDir = origDir.Substring(0, origDir.Length-1);
 				// A lone "\" is kept, because stripping it would leave an empty path.
-				if(newDir.Substring(newDir.Length-1, 1) == "\\" && newDir.Length > 1)
+				if(newDir.Length > 1 && newDir.Substring(newDir.Length-1, 1) == "\\")
 					newDir = newDir.Substring(0, newDir.Length-1);
 						
 				if(Directory.Exists(origDir))
 				{
-					// File.Move throws if cells.xml is missing from the old folder or already
-					// exists in the new one.
+					// cells.xml is moved only when the old folder has one and the new one has none.
 					if(Directory.Exists(newDir))
-						File.Move(origDir + @"\cells.xml", newDir + @"\cells.xml");
+					{
+						if(File.Exists(Path.Combine(origDir, "cells.xml")) && !File.Exists(Path.Combine(newDir, "cells.xml")))
+							File.Move(Path.Combine(origDir, "cells.xml"), Path.Combine(newDir, "cells.xml"));
+					}
 					else
+					{
 						MessageBox.Show("New folder does not exist : \n\n" + newDir);
+						return;
+					}
 				}
 				else
 					MessageBox.Show("Original folder does not exist");

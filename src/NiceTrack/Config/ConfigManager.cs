@@ -30,7 +30,7 @@ namespace NiceTrack.Config
         public static string dbLocDefault = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
 
 		/// <summary>
-		/// The store is created and loaded on first read. ht holds every setting in memory.
+		/// The store is created and loaded on first use. ht holds every setting in memory.
 		/// </summary>
 		private static ConfigDB configDB = null;
 		private static Hashtable ht = null;
@@ -88,6 +88,9 @@ namespace NiceTrack.Config
 		/// </summary>
 		public static void Set(string key , string val)
 		{
+			if(configDB==null)
+				setupConfigDB();
+
 			if(ht==null)
 				ht = configDB.GetConfig();
 
@@ -102,6 +105,9 @@ namespace NiceTrack.Config
 		/// </summary>
 		public static void Refresh()
 		{
+			if(configDB==null)
+				setupConfigDB();
+
 			ht = configDB.GetConfig();
 		}
 
@@ -117,6 +123,12 @@ namespace NiceTrack.Config
 		/// </summary>
 		public static void Save()
 		{
+			if(configDB==null)
+				setupConfigDB();
+
+			if(ht==null)
+				ht = configDB.GetConfig();
+
 			configDB.Clear();
 			configDB.Add(ht);
 			configDB.Save();

@@ -159,25 +159,32 @@ namespace NiceTrack.Config
 		/// The folder path is acquired from the folderTreeNode.FolderPath.
 		/// For every folder found, a new FolderTreeNode is created and added
 		/// to the folderTreeNode passed as a parameter as folderTreeNode.Nodes.Add(childNode).
-		/// The folderTreeNode ImageIndex should be set to icoClose.  Each found folder
+		/// The new node's ImageIndex should be set to icoClose.  Each found folder
 		/// should also be added with a dummy node just so the plus appears next to
 		/// the item in the TreeView. 
 		/// The found folder name is acquired from the getFolderName method. 
+		/// A folder that may not be read shows no subfolders.
 		/// </summary>
 		/// <param name="folderTreeNode"></param>
 		private void prepareFolders(FolderTreeNode folderTreeNode)
 		{
 			string currentPath = folderTreeNode.FolderPath;
 
-			string[] dirs = Directory.GetDirectories(currentPath);
+			string[] dirs = new string[0];
+			try
+			{
+				dirs = Directory.GetDirectories(currentPath);
+			}
+			catch (UnauthorizedAccessException)
+			{
+			}
 
 			foreach(string dir in dirs)
 			{
 				FolderTreeNode newNode = new FolderTreeNode(getFolderName(dir), dir);
 				folderTreeNode.Nodes.Add(newNode);
-				// The parent shows the closed icon once it has any subfolder. Otherwise its icon
-				// is left unchanged.
-				folderTreeNode.ImageIndex = (int)icoClosed;
+				// Each subfolder shows the closed icon; the parent keeps its own.
+				newNode.ImageIndex = (int)icoClosed;
 
 				//add dummy node
 				FolderTreeNode dummyNode = new FolderTreeNode("", "");

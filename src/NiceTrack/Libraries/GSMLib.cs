@@ -92,7 +92,7 @@ namespace NiceTrack.Libraries
 
 		public static string PerformCOPN(string port)
 		{
-			return SerialLib.SendModemCommand(port, "AT+COPN?\r");
+			return SerialLib.SendModemCommand(port, "AT+COPN\r");
 		}
 
 		public static string PerformCSQ(string port)

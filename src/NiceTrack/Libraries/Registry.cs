@@ -85,13 +85,13 @@ namespace NiceTrack.Libraries
 				lResult = 0,
 				hkDummy = 0;
 			
-			// The key name is copied into a char array with no terminating null, so the array
-			// length is exactly SubKey.Length.
-			char[] szSubKey = new char[SubKey.Length];
+			// The key name is copied into a char array one longer than SubKey, so it ends with
+			// the terminating null that the native call reads up to.
+			char[] szSubKey = new char[SubKey.Length + 1];
 
 			try
 			{			
-				for(int i = 0, lenSubKey = szSubKey.GetLength(0); i < lenSubKey; i++)
+				for(int i = 0, lenSubKey = SubKey.Length; i < lenSubKey; i++)
 					szSubKey[i] = SubKey[i];
 					
 				// hkResult receives the disposition (1 new, 2 existing), not a handle. The
@@ -202,11 +202,10 @@ namespace NiceTrack.Libraries
 		
 		public static bool SetValue(int hKey, string ValueName, string Value)
 		{
-			Byte[] bValue = new Byte[Encoding.Unicode.GetByteCount(Value) + 1];
-			// This replaces the array allocated above, so no extra byte is added. The last byte of
-			// the UTF-16 data is overwritten with 0. For "AB" (4 bytes), the high byte of 'B'
-			// becomes 0.
-			bValue = Encoding.Unicode.GetBytes(Value);
+			Byte[] bValue = new Byte[Encoding.Unicode.GetByteCount(Value) + 2];
+			// The UTF-16 data fills the array but its last two bytes, which stay 0 as the
+			// terminator. For "AB" (4 bytes), 6 bytes are stored.
+			Encoding.Unicode.GetBytes(Value, 0, Value.Length, bValue, 0);
 			bValue[bValue.GetUpperBound(0)] = 0;
 
 			try

@@ -353,9 +353,9 @@ namespace NiceTracker.Config
                 string origFile = ConfigManager.DBLocation;
                 string newFile = textBoxCellDbPath.Text;
                 
-                // The trailing backslash is removed so that appending "\cells.xml" does not
-                // produce a doubled separator, e.g. "\Storage\" becomes "\Storage\cells.xml".
-                if (origFile.Substring(origFile.Length - 1, 1) == "\\")
+                // The trailing backslash is removed, e.g. "\Storage\" becomes "\Storage", and a
+                // lone "\" is kept, so the device root stays a valid folder.
+                if (origFile.Length > 1 && origFile.Substring(origFile.Length - 1, 1) == "\\")
                     origFile = origFile.Substring(0, origFile.Length - 1);
                 
                 // The length check keeps a lone "\" as is, so the device root stays a valid
@@ -367,14 +367,15 @@ namespace NiceTracker.Config
                 {
                     if (Directory.Exists(newFile))
                     {
-                        // File.Move is not caught here, so an existing cells.xml in the new folder
-                        // or a missing source file throws out of UpdateChanges before DBLocation
-                        // is saved.
-                        File.Move(origFile + @"\cells.xml", newFile + @"\cells.xml");
+                        // Path.Combine adds no second separator after the root. cells.xml is
+                        // moved only when the old folder has one and the new folder has none.
+                        if (File.Exists(Path.Combine(origFile, "cells.xml")) && !File.Exists(Path.Combine(newFile, "cells.xml")))
+                            File.Move(Path.Combine(origFile, "cells.xml"), Path.Combine(newFile, "cells.xml"));
                     }
                     else
                     {
                         MessageBox.Show("New folder does not exist : \n\n" + newFile);
+                        return;
                     }
                 }
                 else
@@ -382,8 +383,8 @@ namespace NiceTracker.Config
                     MessageBox.Show("Original folder does not exist");
                 }
             }
-            // DBLocation is saved even when the file move was skipped because a folder was
-            // missing, so the setting can point at a folder without cells.xml.
+            // DBLocation is saved unless the new folder is missing; with the old folder gone there
+            // is nothing to move.
             ConfigManager.DBLocation = textBoxCellDbPath.Text;
         }
 

@@ -84,6 +84,7 @@ namespace NiceTracker.Config
 		/// </summary>
 		public static void Set(string key, string val)
 		{
+			if (configDB == null) setupConfigDB();
 			if (ht == null) ht = configDB.GetConfig();
 			if (!ht.ContainsKey(key))
 				ht.Add(key, val);
@@ -96,6 +97,7 @@ namespace NiceTracker.Config
 		/// </summary>
 		public static void Refresh()
 		{
+			if (configDB == null) setupConfigDB();
 			ht = configDB.GetConfig();
 		}
 
@@ -110,6 +112,8 @@ namespace NiceTracker.Config
 		/// </summary>
 		public static void Save()
 		{
+			if (configDB == null) setupConfigDB();
+			if (ht == null) ht = configDB.GetConfig();
 			configDB.Clear();
 			configDB.Add(ht);
 			configDB.Save();			

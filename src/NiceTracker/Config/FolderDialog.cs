@@ -113,12 +113,19 @@ namespace NiceTracker.Config
 
 		/// <summary>
 		/// Reads one level only. Each subfolder gets a placeholder child so the tree shows an
-		/// expand marker before its contents are read.
+		/// expand marker before its contents are read. A folder that may not be read shows none.
 		/// </summary>
 		private void prepareFolders(FolderTreeNode folderTreeNode) 
 		{
 			string currentPath = folderTreeNode.FolderPath;
-			string [] subFolders = Directory.GetDirectories(currentPath);
+			string [] subFolders = new string[0];
+			try
+			{
+				subFolders = Directory.GetDirectories(currentPath);
+			}
+			catch (UnauthorizedAccessException)
+			{
+			}
 
 			foreach (string subFolder in subFolders)
 			{
@@ -126,7 +133,7 @@ namespace NiceTracker.Config
 				FolderTreeNode subNode	= new FolderTreeNode(getFolderName(subFolder), subFolder);
 
 				folderTreeNode.Nodes.Add(subNode);
-				folderTreeNode.ImageIndex	= icoClosed;
+				subNode.ImageIndex			= icoClosed;
 
 				FolderTreeNode dummyNode	= new FolderTreeNode("", "");
 				dummyNode.IsDummy			= true;
