@@ -270,10 +270,11 @@ namespace NiceTrack
 
 			// The parameterless constructor sets no event, so there is nothing to show then.
 			if(this.configEvent != null)
+			{
 				NiceTrack.Events.EventConfigBase.Adapt(configEvent, this);
-			// Setting Value outside the control's Minimum to Maximum range throws.
-			if(this.configEvent != null)
+				// Setting Value outside the control's Minimum to Maximum range throws.
 				this.numericUpDownDuration.Value = this.configEvent.Duration;
+			}
 			//force an update
 			System.Windows.Forms.Application.DoEvents();	
 		}

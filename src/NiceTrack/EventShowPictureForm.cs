@@ -338,9 +338,10 @@ namespace NiceTrack
 			// The three items must exist before this line, or selecting the saved mode string
 			// finds no match and leaves no selection.
 			if (configEvent!=null)
+			{
 				this.comboBoxPictureMode.SelectedItem=configEvent.PictureModeString;
-			if (configEvent!=null)
 				this.textBoxFilename.Text=configEvent.Filename;
+			}
 
 			NiceTrack.Events.EventConfigBase.PopulateTriggerType(this.comboBoxTrigger);
 			NiceTrack.Events.EventConfigBase.PopulateTriggerModeType(this.comboBoxTriggerMode);

@@ -255,7 +255,7 @@ namespace NiceTrack.Config
 				string	origDir = ConfigManager.DBLocation, 
 					newDir = textBoxCellDbPath.Text;
 
-				// A trailing backslash is stripped, as Path.Combine adds the separator below.
+				// A trailing backslash is stripped, as MiscLib.ToFilename adds the separator below.
 				if(origDir.Length > 1 && origDir.Substring(origDir.Length-1, 1) == "\\")
 					origDir = origDir.Substring(0, origDir.Length-1);
 				// A lone "\" is kept, because stripping it would leave an empty path.
@@ -267,8 +267,8 @@ namespace NiceTrack.Config
 					// cells.xml is moved only when the old folder has one and the new one has none.
 					if(Directory.Exists(newDir))
 					{
-						if(File.Exists(Path.Combine(origDir, "cells.xml")) && !File.Exists(Path.Combine(newDir, "cells.xml")))
-							File.Move(Path.Combine(origDir, "cells.xml"), Path.Combine(newDir, "cells.xml"));
+						if(File.Exists(MiscLib.ToFilename(origDir, CellDB.Filename)) && !File.Exists(MiscLib.ToFilename(newDir, CellDB.Filename)))
+							File.Move(MiscLib.ToFilename(origDir, CellDB.Filename), MiscLib.ToFilename(newDir, CellDB.Filename));
 					}
 					else
 					{

@@ -367,10 +367,10 @@ namespace NiceTracker.Config
                 {
                     if (Directory.Exists(newFile))
                     {
-                        // Path.Combine adds no second separator after the root. cells.xml is
+                        // MiscLib.ToFilename adds no second separator after the root. cells.xml is
                         // moved only when the old folder has one and the new folder has none.
-                        if (File.Exists(Path.Combine(origFile, "cells.xml")) && !File.Exists(Path.Combine(newFile, "cells.xml")))
-                            File.Move(Path.Combine(origFile, "cells.xml"), Path.Combine(newFile, "cells.xml"));
+                        if (File.Exists(MiscLib.ToFilename(origFile, CellDB.Filename)) && !File.Exists(MiscLib.ToFilename(newFile, CellDB.Filename)))
+                            File.Move(MiscLib.ToFilename(origFile, CellDB.Filename), MiscLib.ToFilename(newFile, CellDB.Filename));
                     }
                     else
                     {
