@@ -96,14 +96,14 @@ namespace NiceTrack
 			if ( data != null )
 			{
 				// get chart data max
-				int mode = maxArray( data );
+				int dataMax = maxArray( data );
 
 				// yMax only grows here, so one large reading keeps the scale stretched for all
 				// later paints.
-				if ( mode > yMax )
+				if ( dataMax > yMax )
 				{
 					// reset yMax
-					yMax = mode;
+					yMax = dataMax;
 				}
 
 				// Horizontal spacing stays fixed by bufferLimit until there are more readings than

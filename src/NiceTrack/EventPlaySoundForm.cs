@@ -234,7 +234,7 @@ namespace NiceTrack
 			this.Menu = this.mainMenu1;
 			this.Text = resources.GetString("$this.Text");
 			this.Visible = ((bool)(resources.GetObject("$this.Visible")));
-			this.Load += new System.EventHandler(this.EventInternetPostForm_Load);
+			this.Load += new System.EventHandler(this.EventPlaySoundForm_Load);
 
 		}
 
@@ -262,7 +262,7 @@ namespace NiceTrack
 			this.inputPanel1.Enabled = false;
 		}
 
-		private void EventInternetPostForm_Load(object sender, System.EventArgs e)
+		private void EventPlaySoundForm_Load(object sender, System.EventArgs e)
 		{
 			// The parameterless constructor sets no event, so there is nothing to show then.
 			if (this.configEvent != null)
@@ -342,7 +342,7 @@ namespace NiceTrack
 			}
 		}
 
-		#region IEvent Members
+		#region IEventConfigForm Members
 
 		public string Description
 		{

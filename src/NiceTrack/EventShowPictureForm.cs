@@ -302,7 +302,7 @@ namespace NiceTrack
 			this.Menu = this.mainMenu1;
 			this.Text = resources.GetString("$this.Text");
 			this.Visible = ((bool)(resources.GetObject("$this.Visible")));
-			this.Load += new System.EventHandler(this.EventInternetPostForm_Load);
+			this.Load += new System.EventHandler(this.EventShowPictureForm_Load);
 
 		}
 		#endregion
@@ -330,7 +330,7 @@ namespace NiceTrack
 		/// <summary>
 		/// The parameterless constructor leaves configEvent null; the form then shows no event.
 		/// </summary>
-		private void EventInternetPostForm_Load(object sender, System.EventArgs e)
+		private void EventShowPictureForm_Load(object sender, System.EventArgs e)
 		{
 			this.comboBoxPictureMode.Items.Add("Normal");
 			this.comboBoxPictureMode.Items.Add("Centered");

@@ -8,7 +8,7 @@ namespace NiceTrack.Config
 	public class LogowaniePt
 	{
         /// <summary>
-        /// Holds the tick count of the last ToLog1 call. Environment.TickCount wraps, so
+        /// Holds the tick count of the last entry written. Environment.TickCount wraps, so
         /// differences should be taken with int subtraction.
         /// </summary>
         public static int LastTickCount = Environment.TickCount; 
@@ -25,7 +25,7 @@ namespace NiceTrack.Config
         {
             using (StreamWriter w = File.AppendText(_path))
             {
-                ToLog1(logMessage, w);
+                ToLog(logMessage, w);
             }
 		}
         
@@ -33,7 +33,7 @@ namespace NiceTrack.Config
         /// Writes the milliseconds since the last entry and the message, then records the tick
         /// count.
         /// </summary>
-        public static void ToLog1(string logMessage, TextWriter w)
+        public static void ToLog(string logMessage, TextWriter w)
         {
             w.WriteLine("{0} {1}", Environment.TickCount - LastTickCount, logMessage);
             LastTickCount = Environment.TickCount; 

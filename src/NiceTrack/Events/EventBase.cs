@@ -118,7 +118,7 @@ namespace NiceTrack.Events
 			currentCell = newCell;
 
 			bool lastCell = true;
-			bool insideEvyn = false;
+			bool insideEvent = false;
 
 			int i = 0;
 			// Areas are scanned before cells, so an area match in OneCell mode skips the cell
@@ -130,7 +130,7 @@ namespace NiceTrack.Events
 				{
 					if(!inEventCatchment)	Action();
 
-					insideEvyn = true;
+					insideEvent = true;
 
 					if(TriggerMode == TriggerModeType.OneCell)
 						lastCell = false;
@@ -147,7 +147,7 @@ namespace NiceTrack.Events
 				{
 					if(!inEventCatchment)	Action();
 
-					insideEvyn = true;
+					insideEvent = true;
 
 					if(TriggerMode == TriggerModeType.OneCell)
 						lastCell = false;
@@ -157,7 +157,7 @@ namespace NiceTrack.Events
 			}
 
 			// Leaving every cell and area clears the flag, so the next entry fires again.
-			inEventCatchment = insideEvyn;
+			inEventCatchment = insideEvent;
 		}
 
 		public string GetConfigurationString()
