@@ -74,7 +74,6 @@ namespace NiceTrack
 
 			// grid
 			int maxX = Size.Width-xMargin*2 + 2;
-			int maxY = 0;
 			for ( int i = 0; i <= xNumTicks; i++ )
 			{
 				int x = Convert.ToInt32(xMargin + dx * i );

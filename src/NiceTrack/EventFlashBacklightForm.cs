@@ -105,115 +105,115 @@ namespace NiceTrack
 			// 
 			// numericUpDownDuration
 			// 
-			((System.Windows.Forms.Control)(this.numericUpDownDuration)).Enabled = ((bool)(resources.GetObject("numericUpDownDuration.Enabled")));
-			((System.Windows.Forms.Control)(this.numericUpDownDuration)).Location = ((System.Drawing.Point)(resources.GetObject("numericUpDownDuration.Location")));
-			((System.Windows.Forms.Control)(this.numericUpDownDuration)).Size = ((System.Drawing.Size)(resources.GetObject("numericUpDownDuration.Size")));
-			((System.Windows.Forms.Control)(this.numericUpDownDuration)).Visible = ((bool)(resources.GetObject("numericUpDownDuration.Visible")));
+			this.numericUpDownDuration.Enabled = ((bool)(resources.GetObject("numericUpDownDuration.Enabled")));
+			this.numericUpDownDuration.Location = ((System.Drawing.Point)(resources.GetObject("numericUpDownDuration.Location")));
+			this.numericUpDownDuration.Size = ((System.Drawing.Size)(resources.GetObject("numericUpDownDuration.Size")));
+			this.numericUpDownDuration.Visible = ((bool)(resources.GetObject("numericUpDownDuration.Visible")));
 			// 
 			// labelTitle
 			// 
-			((System.Windows.Forms.Control)(this.labelTitle)).Enabled = ((bool)(resources.GetObject("labelTitle.Enabled")));
-			((System.Windows.Forms.Control)(this.labelTitle)).Font = ((System.Drawing.Font)(resources.GetObject("labelTitle.Font")));
-			((System.Windows.Forms.Control)(this.labelTitle)).Location = ((System.Drawing.Point)(resources.GetObject("labelTitle.Location")));
-			((System.Windows.Forms.Control)(this.labelTitle)).Size = ((System.Drawing.Size)(resources.GetObject("labelTitle.Size")));
-			((System.Windows.Forms.Control)(this.labelTitle)).Text = resources.GetString("labelTitle.Text");
+			this.labelTitle.Enabled = ((bool)(resources.GetObject("labelTitle.Enabled")));
+			this.labelTitle.Font = ((System.Drawing.Font)(resources.GetObject("labelTitle.Font")));
+			this.labelTitle.Location = ((System.Drawing.Point)(resources.GetObject("labelTitle.Location")));
+			this.labelTitle.Size = ((System.Drawing.Size)(resources.GetObject("labelTitle.Size")));
+			this.labelTitle.Text = resources.GetString("labelTitle.Text");
 			this.labelTitle.TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("labelTitle.TextAlign")));
-			((System.Windows.Forms.Control)(this.labelTitle)).Visible = ((bool)(resources.GetObject("labelTitle.Visible")));
+			this.labelTitle.Visible = ((bool)(resources.GetObject("labelTitle.Visible")));
 			// 
 			// labelDescription
 			// 
-			((System.Windows.Forms.Control)(this.labelDescription)).Enabled = ((bool)(resources.GetObject("labelDescription.Enabled")));
-			((System.Windows.Forms.Control)(this.labelDescription)).Font = ((System.Drawing.Font)(resources.GetObject("labelDescription.Font")));
-			((System.Windows.Forms.Control)(this.labelDescription)).Location = ((System.Drawing.Point)(resources.GetObject("labelDescription.Location")));
-			((System.Windows.Forms.Control)(this.labelDescription)).Size = ((System.Drawing.Size)(resources.GetObject("labelDescription.Size")));
-			((System.Windows.Forms.Control)(this.labelDescription)).Text = resources.GetString("labelDescription.Text");
+			this.labelDescription.Enabled = ((bool)(resources.GetObject("labelDescription.Enabled")));
+			this.labelDescription.Font = ((System.Drawing.Font)(resources.GetObject("labelDescription.Font")));
+			this.labelDescription.Location = ((System.Drawing.Point)(resources.GetObject("labelDescription.Location")));
+			this.labelDescription.Size = ((System.Drawing.Size)(resources.GetObject("labelDescription.Size")));
+			this.labelDescription.Text = resources.GetString("labelDescription.Text");
 			this.labelDescription.TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("labelDescription.TextAlign")));
-			((System.Windows.Forms.Control)(this.labelDescription)).Visible = ((bool)(resources.GetObject("labelDescription.Visible")));
+			this.labelDescription.Visible = ((bool)(resources.GetObject("labelDescription.Visible")));
 			// 
 			// textBoxDescription
 			// 
-			((System.Windows.Forms.Control)(this.textBoxDescription)).Enabled = ((bool)(resources.GetObject("textBoxDescription.Enabled")));
-			((System.Windows.Forms.Control)(this.textBoxDescription)).Font = ((System.Drawing.Font)(resources.GetObject("textBoxDescription.Font")));
-			((System.Windows.Forms.Control)(this.textBoxDescription)).Location = ((System.Drawing.Point)(resources.GetObject("textBoxDescription.Location")));
-			((System.Windows.Forms.TextBoxBase)(this.textBoxDescription)).MaxLength = ((int)(resources.GetObject("textBoxDescription.MaxLength")));
-			((System.Windows.Forms.TextBoxBase)(this.textBoxDescription)).Multiline = ((bool)(resources.GetObject("textBoxDescription.Multiline")));
+			this.textBoxDescription.Enabled = ((bool)(resources.GetObject("textBoxDescription.Enabled")));
+			this.textBoxDescription.Font = ((System.Drawing.Font)(resources.GetObject("textBoxDescription.Font")));
+			this.textBoxDescription.Location = ((System.Drawing.Point)(resources.GetObject("textBoxDescription.Location")));
+			this.textBoxDescription.MaxLength = ((int)(resources.GetObject("textBoxDescription.MaxLength")));
+			this.textBoxDescription.Multiline = ((bool)(resources.GetObject("textBoxDescription.Multiline")));
 			this.textBoxDescription.PasswordChar = ((char)(resources.GetObject("textBoxDescription.PasswordChar")));
 			this.textBoxDescription.ScrollBars = ((System.Windows.Forms.ScrollBars)(resources.GetObject("textBoxDescription.ScrollBars")));
-			((System.Windows.Forms.Control)(this.textBoxDescription)).Size = ((System.Drawing.Size)(resources.GetObject("textBoxDescription.Size")));
-			((System.Windows.Forms.Control)(this.textBoxDescription)).Text = resources.GetString("textBoxDescription.Text");
+			this.textBoxDescription.Size = ((System.Drawing.Size)(resources.GetObject("textBoxDescription.Size")));
+			this.textBoxDescription.Text = resources.GetString("textBoxDescription.Text");
 			this.textBoxDescription.TextAlign = ((System.Windows.Forms.HorizontalAlignment)(resources.GetObject("textBoxDescription.TextAlign")));
-			((System.Windows.Forms.Control)(this.textBoxDescription)).Visible = ((bool)(resources.GetObject("textBoxDescription.Visible")));
-			((System.Windows.Forms.TextBoxBase)(this.textBoxDescription)).WordWrap = ((bool)(resources.GetObject("textBoxDescription.WordWrap")));
-			((System.Windows.Forms.Control)(this.textBoxDescription)).LostFocus += new System.EventHandler(this.textBoxDescription_LostFocus);
-			((System.Windows.Forms.Control)(this.textBoxDescription)).GotFocus += new System.EventHandler(this.textBoxDescription_GotFocus);
+			this.textBoxDescription.Visible = ((bool)(resources.GetObject("textBoxDescription.Visible")));
+			this.textBoxDescription.WordWrap = ((bool)(resources.GetObject("textBoxDescription.WordWrap")));
+			this.textBoxDescription.LostFocus += new System.EventHandler(this.textBoxDescription_LostFocus);
+			this.textBoxDescription.GotFocus += new System.EventHandler(this.textBoxDescription_GotFocus);
 			// 
 			// labelTrigger
 			// 
-			((System.Windows.Forms.Control)(this.labelTrigger)).Enabled = ((bool)(resources.GetObject("labelTrigger.Enabled")));
-			((System.Windows.Forms.Control)(this.labelTrigger)).Font = ((System.Drawing.Font)(resources.GetObject("labelTrigger.Font")));
-			((System.Windows.Forms.Control)(this.labelTrigger)).Location = ((System.Drawing.Point)(resources.GetObject("labelTrigger.Location")));
-			((System.Windows.Forms.Control)(this.labelTrigger)).Size = ((System.Drawing.Size)(resources.GetObject("labelTrigger.Size")));
-			((System.Windows.Forms.Control)(this.labelTrigger)).Text = resources.GetString("labelTrigger.Text");
+			this.labelTrigger.Enabled = ((bool)(resources.GetObject("labelTrigger.Enabled")));
+			this.labelTrigger.Font = ((System.Drawing.Font)(resources.GetObject("labelTrigger.Font")));
+			this.labelTrigger.Location = ((System.Drawing.Point)(resources.GetObject("labelTrigger.Location")));
+			this.labelTrigger.Size = ((System.Drawing.Size)(resources.GetObject("labelTrigger.Size")));
+			this.labelTrigger.Text = resources.GetString("labelTrigger.Text");
 			this.labelTrigger.TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("labelTrigger.TextAlign")));
-			((System.Windows.Forms.Control)(this.labelTrigger)).Visible = ((bool)(resources.GetObject("labelTrigger.Visible")));
+			this.labelTrigger.Visible = ((bool)(resources.GetObject("labelTrigger.Visible")));
 			// 
 			// buttonCells
 			// 
-			((System.Windows.Forms.Control)(this.buttonCells)).Enabled = ((bool)(resources.GetObject("buttonCells.Enabled")));
-			((System.Windows.Forms.Control)(this.buttonCells)).Font = ((System.Drawing.Font)(resources.GetObject("buttonCells.Font")));
-			((System.Windows.Forms.Control)(this.buttonCells)).Location = ((System.Drawing.Point)(resources.GetObject("buttonCells.Location")));
-			((System.Windows.Forms.Control)(this.buttonCells)).Size = ((System.Drawing.Size)(resources.GetObject("buttonCells.Size")));
-			((System.Windows.Forms.Control)(this.buttonCells)).Text = resources.GetString("buttonCells.Text");
-			((System.Windows.Forms.Control)(this.buttonCells)).Visible = ((bool)(resources.GetObject("buttonCells.Visible")));
-			((System.Windows.Forms.Control)(this.buttonCells)).Click += new System.EventHandler(this.buttonCells_Click);
+			this.buttonCells.Enabled = ((bool)(resources.GetObject("buttonCells.Enabled")));
+			this.buttonCells.Font = ((System.Drawing.Font)(resources.GetObject("buttonCells.Font")));
+			this.buttonCells.Location = ((System.Drawing.Point)(resources.GetObject("buttonCells.Location")));
+			this.buttonCells.Size = ((System.Drawing.Size)(resources.GetObject("buttonCells.Size")));
+			this.buttonCells.Text = resources.GetString("buttonCells.Text");
+			this.buttonCells.Visible = ((bool)(resources.GetObject("buttonCells.Visible")));
+			this.buttonCells.Click += new System.EventHandler(this.buttonCells_Click);
 			// 
 			// labelMode
 			// 
-			((System.Windows.Forms.Control)(this.labelMode)).Enabled = ((bool)(resources.GetObject("labelMode.Enabled")));
-			((System.Windows.Forms.Control)(this.labelMode)).Font = ((System.Drawing.Font)(resources.GetObject("labelMode.Font")));
-			((System.Windows.Forms.Control)(this.labelMode)).Location = ((System.Drawing.Point)(resources.GetObject("labelMode.Location")));
-			((System.Windows.Forms.Control)(this.labelMode)).Size = ((System.Drawing.Size)(resources.GetObject("labelMode.Size")));
-			((System.Windows.Forms.Control)(this.labelMode)).Text = resources.GetString("labelMode.Text");
+			this.labelMode.Enabled = ((bool)(resources.GetObject("labelMode.Enabled")));
+			this.labelMode.Font = ((System.Drawing.Font)(resources.GetObject("labelMode.Font")));
+			this.labelMode.Location = ((System.Drawing.Point)(resources.GetObject("labelMode.Location")));
+			this.labelMode.Size = ((System.Drawing.Size)(resources.GetObject("labelMode.Size")));
+			this.labelMode.Text = resources.GetString("labelMode.Text");
 			this.labelMode.TextAlign = ((System.Drawing.ContentAlignment)(resources.GetObject("labelMode.TextAlign")));
-			((System.Windows.Forms.Control)(this.labelMode)).Visible = ((bool)(resources.GetObject("labelMode.Visible")));
+			this.labelMode.Visible = ((bool)(resources.GetObject("labelMode.Visible")));
 			// 
 			// buttonAreas
 			// 
-			((System.Windows.Forms.Control)(this.buttonAreas)).Enabled = ((bool)(resources.GetObject("buttonAreas.Enabled")));
-			((System.Windows.Forms.Control)(this.buttonAreas)).Font = ((System.Drawing.Font)(resources.GetObject("buttonAreas.Font")));
-			((System.Windows.Forms.Control)(this.buttonAreas)).Location = ((System.Drawing.Point)(resources.GetObject("buttonAreas.Location")));
-			((System.Windows.Forms.Control)(this.buttonAreas)).Size = ((System.Drawing.Size)(resources.GetObject("buttonAreas.Size")));
-			((System.Windows.Forms.Control)(this.buttonAreas)).Text = resources.GetString("buttonAreas.Text");
-			((System.Windows.Forms.Control)(this.buttonAreas)).Visible = ((bool)(resources.GetObject("buttonAreas.Visible")));
-			((System.Windows.Forms.Control)(this.buttonAreas)).Click += new System.EventHandler(this.buttonAreas_Click);
+			this.buttonAreas.Enabled = ((bool)(resources.GetObject("buttonAreas.Enabled")));
+			this.buttonAreas.Font = ((System.Drawing.Font)(resources.GetObject("buttonAreas.Font")));
+			this.buttonAreas.Location = ((System.Drawing.Point)(resources.GetObject("buttonAreas.Location")));
+			this.buttonAreas.Size = ((System.Drawing.Size)(resources.GetObject("buttonAreas.Size")));
+			this.buttonAreas.Text = resources.GetString("buttonAreas.Text");
+			this.buttonAreas.Visible = ((bool)(resources.GetObject("buttonAreas.Visible")));
+			this.buttonAreas.Click += new System.EventHandler(this.buttonAreas_Click);
 			// 
 			// buttonTestEvent
 			// 
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Enabled = ((bool)(resources.GetObject("buttonTestEvent.Enabled")));
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Font = ((System.Drawing.Font)(resources.GetObject("buttonTestEvent.Font")));
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Location = ((System.Drawing.Point)(resources.GetObject("buttonTestEvent.Location")));
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Size = ((System.Drawing.Size)(resources.GetObject("buttonTestEvent.Size")));
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Text = resources.GetString("buttonTestEvent.Text");
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Visible = ((bool)(resources.GetObject("buttonTestEvent.Visible")));
-			((System.Windows.Forms.Control)(this.buttonTestEvent)).Click += new System.EventHandler(this.buttonTestEvent_Click);
+			this.buttonTestEvent.Enabled = ((bool)(resources.GetObject("buttonTestEvent.Enabled")));
+			this.buttonTestEvent.Font = ((System.Drawing.Font)(resources.GetObject("buttonTestEvent.Font")));
+			this.buttonTestEvent.Location = ((System.Drawing.Point)(resources.GetObject("buttonTestEvent.Location")));
+			this.buttonTestEvent.Size = ((System.Drawing.Size)(resources.GetObject("buttonTestEvent.Size")));
+			this.buttonTestEvent.Text = resources.GetString("buttonTestEvent.Text");
+			this.buttonTestEvent.Visible = ((bool)(resources.GetObject("buttonTestEvent.Visible")));
+			this.buttonTestEvent.Click += new System.EventHandler(this.buttonTestEvent_Click);
 			// 
 			// comboBoxTrigger
 			// 
-			((System.Windows.Forms.Control)(this.comboBoxTrigger)).Enabled = ((bool)(resources.GetObject("comboBoxTrigger.Enabled")));
-			((System.Windows.Forms.Control)(this.comboBoxTrigger)).Font = ((System.Drawing.Font)(resources.GetObject("comboBoxTrigger.Font")));
-			((System.Windows.Forms.Control)(this.comboBoxTrigger)).Location = ((System.Drawing.Point)(resources.GetObject("comboBoxTrigger.Location")));
-			((System.Windows.Forms.Control)(this.comboBoxTrigger)).Size = ((System.Drawing.Size)(resources.GetObject("comboBoxTrigger.Size")));
-			((System.Windows.Forms.Control)(this.comboBoxTrigger)).Text = resources.GetString("comboBoxTrigger.Text");
-			((System.Windows.Forms.Control)(this.comboBoxTrigger)).Visible = ((bool)(resources.GetObject("comboBoxTrigger.Visible")));
+			this.comboBoxTrigger.Enabled = ((bool)(resources.GetObject("comboBoxTrigger.Enabled")));
+			this.comboBoxTrigger.Font = ((System.Drawing.Font)(resources.GetObject("comboBoxTrigger.Font")));
+			this.comboBoxTrigger.Location = ((System.Drawing.Point)(resources.GetObject("comboBoxTrigger.Location")));
+			this.comboBoxTrigger.Size = ((System.Drawing.Size)(resources.GetObject("comboBoxTrigger.Size")));
+			this.comboBoxTrigger.Text = resources.GetString("comboBoxTrigger.Text");
+			this.comboBoxTrigger.Visible = ((bool)(resources.GetObject("comboBoxTrigger.Visible")));
 			// 
 			// comboBoxTriggerMode
 			// 
-			((System.Windows.Forms.Control)(this.comboBoxTriggerMode)).Enabled = ((bool)(resources.GetObject("comboBoxTriggerMode.Enabled")));
-			((System.Windows.Forms.Control)(this.comboBoxTriggerMode)).Font = ((System.Drawing.Font)(resources.GetObject("comboBoxTriggerMode.Font")));
-			((System.Windows.Forms.Control)(this.comboBoxTriggerMode)).Location = ((System.Drawing.Point)(resources.GetObject("comboBoxTriggerMode.Location")));
-			((System.Windows.Forms.Control)(this.comboBoxTriggerMode)).Size = ((System.Drawing.Size)(resources.GetObject("comboBoxTriggerMode.Size")));
-			((System.Windows.Forms.Control)(this.comboBoxTriggerMode)).Text = resources.GetString("comboBoxTriggerMode.Text");
-			((System.Windows.Forms.Control)(this.comboBoxTriggerMode)).Visible = ((bool)(resources.GetObject("comboBoxTriggerMode.Visible")));
+			this.comboBoxTriggerMode.Enabled = ((bool)(resources.GetObject("comboBoxTriggerMode.Enabled")));
+			this.comboBoxTriggerMode.Font = ((System.Drawing.Font)(resources.GetObject("comboBoxTriggerMode.Font")));
+			this.comboBoxTriggerMode.Location = ((System.Drawing.Point)(resources.GetObject("comboBoxTriggerMode.Location")));
+			this.comboBoxTriggerMode.Size = ((System.Drawing.Size)(resources.GetObject("comboBoxTriggerMode.Size")));
+			this.comboBoxTriggerMode.Text = resources.GetString("comboBoxTriggerMode.Text");
+			this.comboBoxTriggerMode.Visible = ((bool)(resources.GetObject("comboBoxTriggerMode.Visible")));
 			// 
 			// EventFlashBacklightForm
 			// 

@@ -624,7 +624,7 @@ namespace NiceTrack
 			}
 			foreach (string evt in eventManager.RegisteredEvents)
 			{
-				listBoxRegisteredEvents.Items.Add(evt.ToString());
+				listBoxRegisteredEvents.Items.Add(evt);
 			}
 		}
 

@@ -1054,7 +1054,7 @@ namespace NiceTracker
 		private void cellTracker_SignalChanged(object sender, EventArgs e) 
 		{
 			// The bar's Maximum is 31, so a reading above 31 makes this assignment throw.
-			progressBarSignal.Value = (int)cellTracker.Signal;
+			progressBarSignal.Value = cellTracker.Signal;
 			// Converts the signal reading to dBm as reading*2-113, so 0 gives -113 and 31 gives
 			// -51; the chart axis labels use the same scale.
 			this.labeldBM.Text = Convert.ToString(cellTracker.Signal*2-113) + " dBM";

@@ -79,7 +79,7 @@ namespace NiceTrack.Config
 		public void Add(Hashtable ht)
 		{
 			foreach (string name in ht.Keys)
-				Add(name.ToString(), ht[name].ToString());
+				Add(name, ht[name].ToString());
 		}
 
 		public Hashtable GetConfig()

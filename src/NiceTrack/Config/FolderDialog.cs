@@ -184,7 +184,7 @@ namespace NiceTrack.Config
 				FolderTreeNode newNode = new FolderTreeNode(getFolderName(dir), dir);
 				folderTreeNode.Nodes.Add(newNode);
 				// Each subfolder shows the closed icon; the parent keeps its own.
-				newNode.ImageIndex = (int)icoClosed;
+				newNode.ImageIndex = icoClosed;
 
 				//add dummy node
 				FolderTreeNode dummyNode = new FolderTreeNode("", "");

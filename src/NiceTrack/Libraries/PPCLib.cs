@@ -195,8 +195,8 @@ namespace NiceTrack.Libraries
         {
             Registry.RootKey rkroot = Registry.RootNameToValue("HKEY_CURRENT_USER");
             int hkcurrentuser = Registry.OpenKey(rkroot, "\\ControlPanel\\Notifications\\ShellOverrides");
-            bool bSet = Registry.SetValue(hkcurrentuser, "Mode", profile);
-            bool bClose = Registry.CloseKey(ref hkcurrentuser);
+            Registry.SetValue(hkcurrentuser, "Mode", profile);
+            Registry.CloseKey(ref hkcurrentuser);
             // Runs after the key is closed, so the audio settings are reread with the value just
             // written.
             AudioUpdateFromRegistry();
@@ -217,8 +217,8 @@ namespace NiceTrack.Libraries
         {
             Registry.RootKey rkroot = Registry.RootNameToValue("HKEY_CURRENT_USER");
             int hkcurrentuser = Registry.OpenKey(rkroot, "\\ControlPanel\\SoundCategories\\Ring");
-            bool bSet = Registry.SetValue(hkcurrentuser, "InitVol", vol);
-            bool bClose = Registry.CloseKey(ref hkcurrentuser);
+            Registry.SetValue(hkcurrentuser, "InitVol", vol);
+            Registry.CloseKey(ref hkcurrentuser);
             // Same order as SetProfile: write, close, then refresh.
             AudioUpdateFromRegistry();
         }

@@ -124,7 +124,7 @@ namespace NiceTrack.Libraries
 			// The first call passes a null buffer so the API reports the needed byte count in
 			// lSize. The second call then fills a buffer of that size.
 			lResult = RegQueryValueExW((uint)hKey, ValueName, 0, ref lType, Value, ref lSize);
-			Value = new byte[(int)lSize];
+			Value = new byte[lSize];
 			lResult = RegQueryValueExW((uint)hKey, ValueName, 0, ref lType, Value, ref lSize);
 						
 			// Any type other than REG_DWORD, including a missing value, yields 0. A stored 0
@@ -144,7 +144,7 @@ namespace NiceTrack.Libraries
 			Byte[] Value = null;
 				
 			lResult = RegQueryValueExW((uint)hKey, ValueName, 0, ref lType, Value, ref lSize);
-			Value = new byte[(int)lSize];
+			Value = new byte[lSize];
 			lResult = RegQueryValueExW((uint)hKey, ValueName, 0, ref lType, Value, ref lSize);
 						
 			// Returns null unless the value is REG_BINARY.
