@@ -1094,9 +1094,9 @@ namespace NiceTrack
 		{
 			// add to visual log if cell description is known
 			string cellDesc = CellDB.GetCellDescription(cell.LAC, cell.CI);
-			// "Unknown" is the text that GetCellDescription returns for a cell with no
-			// description. An unnamed cell is logged as LAC/CI only.
-			if (cellDesc != "Unknown")
+			// CELL_UNKNOWN is the text that GetCellDescription returns for a cell that is not in
+			// the database. Such a cell is logged as LAC/CI only.
+			if (cellDesc != CellDB.CELL_UNKNOWN)
 			{
 				// The text uses cellTracker.CurrentCell, not the cell parameter. The log line and
 				// the stored entry agree only when callers pass the current cell, as CellChanged

@@ -370,7 +370,7 @@ namespace NiceTracker
 		/// <param name="LAC">Location Area Code</param>
 		public static void AddNewArea(string LAC)
 		{
-			AddNewArea(LAC, "<No name>");
+			AddNewArea(LAC, AREA_NO_NAME);
 		}
 		#endregion
 

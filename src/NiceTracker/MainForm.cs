@@ -1268,9 +1268,9 @@ namespace NiceTracker
 		private void LogCell(GSMCell cell)
 		{
 			string description = CellDB.GetCellDescription(cell.LAC, cell.CI);
-			// "Unknown" is the text CellDB returns for an unnamed cell here, so such cells are
-			// logged by LAC/CI alone.
-			if (description != "Unknown") 
+			// CELL_UNKNOWN is the text CellDB returns for a cell it does not hold, so such cells
+			// are logged by LAC/CI alone.
+			if (description != CellDB.CELL_UNKNOWN) 
 			{
 				// The log text uses the tracker's current cell, not the cell passed in; the two
 				// are the same only when called from the cell-change handler.

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using NiceTrack.Config;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Threading;
 using System.IO;
 using System.Windows.Forms;
