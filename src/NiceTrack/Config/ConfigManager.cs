@@ -49,7 +49,8 @@ namespace NiceTrack.Config
 		}
 
 		/// <summary>
-		/// A missing key reads as "", so callers cannot tell it apart from a stored empty value.
+		/// A missing key reads as NOT_SET (""), so callers cannot tell it apart from a stored empty
+		/// value.
 		/// </summary>
 		public static string Get(string key)
 		{
@@ -62,7 +63,7 @@ namespace NiceTrack.Config
 			if(ht.ContainsKey(key))
 				return ht[key].ToString();
 			else
-				return "";
+				return NOT_SET;
 		}
 
         /// <summary>
