@@ -118,7 +118,7 @@ namespace NiceTrack
 		/// <summary>
 		/// Main form has loaded - handle all initialisation 
 		/// </summary>
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			LogowaniePt log = new LogowaniePt();
 			log.ToLog("---- rozpoczęcie");
@@ -558,7 +558,7 @@ namespace NiceTrack
 			this.Controls.Add(this.tabControlMain);
 			this.Menu = this.mainMenu1;
 			this.Name = "MainForm";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.MainForm_Load);
 			this.tabControlMain.ResumeLayout(false);
 			this.tabPageLocation.ResumeLayout(false);
 			this.tabPageAreas.ResumeLayout(false);

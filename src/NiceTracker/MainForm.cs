@@ -788,7 +788,7 @@ namespace NiceTracker
 			this.Menu = this.mainMenu1;
 			this.Text = resources.GetString("$this.Text");
 			this.Visible = ((bool)(resources.GetObject("$this.Visible")));
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.MainForm_Load);
 		}
 
 		/// <summary>
@@ -799,7 +799,7 @@ namespace NiceTracker
 			Application.Run(new MainForm());
 		}
 
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			// The order matters: settings need the chart and timer, the grids need the loaded
 			// CellDB tables, and the event page needs the event manager.
